@@ -8,7 +8,7 @@ namespace ES3Types
 	/// <summary>
 	/// These names must match the keys written and read below.
 	/// </summary>
-	[ES3PropertiesAttribute("currency","unlockedItems","selectedBall")]
+	[ES3PropertiesAttribute("currency","unlockedItems","selectedBall","noAds")]
 	public class ES3Type_SaveInfo : ES3ObjectType
 	{
 		public static ES3Type Instance = null;
@@ -23,6 +23,7 @@ namespace ES3Types
             writer.WriteProperty("currency", instance.currency, ES3Type_int.Instance);
             writer.WritePrivateField("unlockedItems", instance);
             writer.WriteProperty("selectedBall", instance.selectedBall, ES3Type_int.Instance);
+            writer.WriteProperty("noAds", instance.noAds, ES3Type_bool.Instance);
 		}
 
 		protected override void ReadObject<T>(ES3Reader reader, object obj)
@@ -43,6 +44,9 @@ namespace ES3Types
                         break;
                     case "selectedBall":
                         instance.selectedBall = reader.Read<System.Int32>(ES3Type_int.Instance);
+                        break;
+                    case "noAds":
+                        instance.noAds = reader.Read<System.Boolean>(ES3Type_bool.Instance);
                         break;
                     default:
                         // A key not handled here is skipped so the remaining properties still read

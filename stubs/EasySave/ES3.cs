@@ -116,4 +116,10 @@ namespace ES3Types
         public static ES3Type Instance = new ES3Type_int();
         ES3Type_int() : base(typeof(int)) { }
     }
+
+    public class ES3Type_bool : ES3Type
+    {
+        public static ES3Type Instance = new ES3Type_bool();
+        ES3Type_bool() : base(typeof(bool)) { }
+    }
 }
