@@ -13,8 +13,8 @@ public class MovingPlatform : MonoBehaviour
         distance = _distance;
         speed = _speed;
         startingPos = this.transform.position;
-        leftPos = startingPos - new Vector3((this.transform.position.x - distance), 0, 0);
-        rightPos = startingPos - new Vector3((this.transform.position.x + distance), 0, 0);
+        leftPos = startingPos - new Vector3(distance, 0, 0);
+        rightPos = startingPos + new Vector3(distance, 0, 0);
     }
 
     public void Move()

@@ -132,6 +132,7 @@ public class MenuTests : GameTest
     public void Stage_MovingStairsAndBalls_SpinningObstacles_SideObjectsEvery2s()
     {
         GameObject stair = Stair(3);
+        stair.transform.position += new Vector3(3, 0, 0);
         stair.AddComponent<MovingPlatform>().Setup(1, 2);
         stair.GetComponent<MovingPlatform>().Move();
         Stair(4).GetComponent<PlatformScript>().SetupMovingBallPlatform();
@@ -142,7 +143,8 @@ public class MenuTests : GameTest
 
         Wait(4.05f);
 
-        Assert.NotEqual(0, stair.transform.position.x);
+        Assert.NotEqual(3, stair.transform.position.x);
+        Assert.InRange(stair.transform.position.x, 2, 4);
         Assert.NotEqual(ballX, movingBall.transform.position.x);
         Assert.NotEqual(Vector3.zero, obstacle.transform.localEulerAngles);
         Assert.Equal(3, Count("SideObject(Clone)"));
