@@ -94,6 +94,10 @@ public class AdManager : MonoBehaviour
         string adUnitId = "unexpected_platform";
 #endif
 
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(adUnitId);
 
         AdRequest request = new AdRequest.Builder().Build();
@@ -146,8 +150,16 @@ public class AdManager : MonoBehaviour
                 }
                 else
                 {
-                    Advertisement.Show("rewardedVideo");
-                    HandleRewards();
+                    Advertisement.Show("rewardedVideo", new ShowOptions
+                    {
+                        resultCallback = result =>
+                        {
+                            if (result == ShowResult.Finished)
+                            {
+                                HandleRewards();
+                            }
+                        }
+                    });
                 }
                 RequestRewardBasedVideo();
             } else

@@ -37,11 +37,14 @@ public class GooglePlayScript : MonoBehaviour
         SignIn();
 
     }
-    void SignIn()
+    void SignIn(Action onSignedIn = null)
     {
         Social.localUser.Authenticate(success =>
         {
-            
+            if (success && onSignedIn != null)
+            {
+                onSignedIn();
+            }
         });
     }
 
@@ -57,8 +60,11 @@ public class GooglePlayScript : MonoBehaviour
     {
         if (!Social.localUser.authenticated)
         {
-            SignIn();
+            SignIn(Social.ShowLeaderboardUI);
         }
-        Social.ShowLeaderboardUI();
+        else
+        {
+            Social.ShowLeaderboardUI();
+        }
     }
 }

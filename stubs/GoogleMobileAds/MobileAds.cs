@@ -44,6 +44,8 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("ad shown: interstitial");
         }
+
+        public void Destroy() => loaded = false;
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
