@@ -7,8 +7,6 @@ using System;
 public class GooglePlayScript : MonoBehaviour
 {
     public static GooglePlayScript instance;
-    private static Action<bool> pl;
-    private static Action<bool> pm;
     public string leaderboardId = "YOUR_LEADERBOARD_ID";
 
     private void Awake()
