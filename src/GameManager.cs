@@ -65,7 +65,6 @@ public class GameManager : MonoBehaviour
     [Header("SideObject Setup")]
     [SerializeField]
     private GameObject sideObjectSpawner1;
-    [Header("SideObject Setup")]
     [SerializeField]
     private GameObject sideObjectSpawner2;
     [SerializeField]
@@ -93,19 +92,14 @@ public class GameManager : MonoBehaviour
     [Header("Settings Setup")]
     [SerializeField]
     private GameObject musicToggle;
-    [Header("Settings Setup")]
     [SerializeField]
     private GameObject musicOn;
-    [Header("Settings Setup")]
     [SerializeField]
     private GameObject musicOff;
-    [Header("Settings Setup")]
     [SerializeField]
     private GameObject vibrateToggle;
-    [Header("Settings Setup")]
     [SerializeField]
     private GameObject vibrateOn;
-    [Header("Settings Setup")]
     [SerializeField]
     private GameObject VibrateOff;
     [SerializeField]
