@@ -50,8 +50,8 @@ public class ColoredBall : MonoBehaviour
             GetComponentInParent<PlatformScript>().BallCollected();
             // Shows the streak value read before GameManager.BallCollected receives it.
             scoreText.text = "+" + GameManager.instance.consecutiveCollection;
-            textContainer.gameObject.SetActive(true);
-            textContainer.gameObject.transform.parent = null;
+            textContainer.SetActive(true);
+            textContainer.transform.parent = null;
             textContainer.transform.position = gameObject.transform.position;
             GameManager.instance.BallCollected(GameManager.instance.consecutiveCollection);
 

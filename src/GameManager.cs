@@ -516,7 +516,7 @@ public class GameManager : MonoBehaviour
         // seconds. "F0" rounds, so 4.6 shows as "5".
         for (float timer = 5; timer > 0; timer -= Time.deltaTime)
         {
-            keepPlayingCounter.gameObject.GetComponent<TextMeshProUGUI>().text = timer.ToString("F0");
+            keepPlayingCounter.text = timer.ToString("F0");
 
             yield return null;
         }

@@ -169,7 +169,7 @@ public class PlatformScript : MonoBehaviour
         // Lines the ball's Z up with this platform before the push, so each jump starts from the
         // same depth.
         go.transform.position = new Vector3(go.transform.position.x, go.transform.position.y, transform.position.z);
-        Rigidbody rb= go.gameObject.GetComponent<Rigidbody>();
+        Rigidbody rb= go.GetComponent<Rigidbody>();
         // Velocity is cleared so the impulse alone sets the jump, whatever speed the ball arrived
         // with.
         rb.velocity = new Vector3();
